@@ -74,17 +74,14 @@ public class Globals : MonoBehaviour
 		if(ForceTabletonIpod)
 			TabletBuild = true;
 		
-		// Statics are copied after all overrides, so later changes to TabletBuild are not
-		// published.
-		isTablet = TabletBuild;
+		// Statics are copied after all overrides; isTablet after the Config resource below.
 		isDemo = DemoBuild;
 		isKongregate = Kongregate;
 		
 		if (UseResourceFileConfig) 
 		{
 			TextAsset addresourceLines = null;
-			// Assumes a Config text asset exists; the first line "HD" only sets TabletBuild, not
-			// isTablet.
+			// Assumes a Config text asset exists; the first line "HD" makes a tablet build.
 			addresourceLines = (TextAsset)Resources.Load("Config");
 			string addresourceString = addresourceLines.text;
 			string[] resourceLines = addresourceString.Split('\n');
@@ -97,6 +94,7 @@ public class Globals : MonoBehaviour
 			else
 				Debug.Log("STANDARD BUILD!!!!");
 		}
+		isTablet = TabletBuild;
 		
 		//ok first thing we need to fix the viewport to restrain the gameplay to 
 		//targetResolution. 768, 1024, 1024, 768
