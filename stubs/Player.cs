@@ -79,7 +79,6 @@ namespace UnityEngine
 		{
 			frame++;
 			now += step;
-			if (touched) Send(new[] { touched }, "OnMouseUpAsButton", null, false, false);
 			foreach (string method in new[] { "FixedUpdate", "Update", "LateUpdate" })
 				foreach (MonoBehaviour b in objects.Where(o => o.live).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()) {
 					if (b.destroyed || !b.enabled || !b.gameObject.live) continue;
@@ -89,6 +88,8 @@ namespace UnityEngine
 					}
 					Call(b, method);
 				}
+			// The touch ends at the end of the frame in which it began.
+			if (touched) Send(new[] { touched }, "OnMouseUpAsButton", null, false, false);
 			foreach (Coroutine c in coroutines.ToList()) if (c.Due) c.Step();
 			coroutines.RemoveAll(c => c.done);
 			foreach (var d in destroys.Where(d => d.Item2 <= now + 1e-6).ToList()) {
