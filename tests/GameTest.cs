@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(console);
 		IAP.SetOwnedForTest();
+		File.Delete(prefs);
 	}
 
 	// Starts with the given PlayerPrefs ("Key=value") and, unless intro is asked, skips the intro.
