@@ -10,7 +10,9 @@ public static class Program
 	public static void Main (string[] args)
 	{
 		int prefs = Array.IndexOf(args, "--prefs");
-		Scenes.Start(args.Contains("--ipad"), args.Contains("--demo"), prefs >= 0 ? args[prefs + 1] : "playerprefs.txt");
+		bool nookSmall = args.Contains("--nook-small");
+		Scenes.Start(args.Contains("--ipad"), args.Contains("--demo"), args.Contains("--kongregate"), nookSmall || args.Contains("--nook"), nookSmall,
+			prefs >= 0 ? args[prefs + 1] : "playerprefs.txt");
 		string line;
 		while (!Player.quit && (line = Console.ReadLine()) != null) Command(line);
 	}

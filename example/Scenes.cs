@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-	public static void Start (bool ipad, bool demo, string prefs)
+	public static void Start (bool ipad, bool demo, bool kongregate, bool nook, bool nookSmall, string prefs)
 	{
 		Player.Reset(prefs);
 		Player.resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -17,10 +17,10 @@ public static class Scenes
 		Screen.height = ipad ? 768 : 640;
 		iPhoneSettings.generation = ipad ? iPhoneGeneration.iPad2Gen : iPhoneGeneration.iPhone4;
 		Levels();
-		Player.Load(() => FirstScene(demo));
+		Player.Load(() => FirstScene(demo, kongregate, nook, nookSmall));
 	}
 
-	static void FirstScene (bool demo)
+	static void FirstScene (bool demo, bool kongregate, bool nook, bool nookSmall)
 	{
 		GameObject camera = Obj("Main Camera", null, 0.5f, 0.5f);
 		camera.AddComponent<Camera>();
@@ -34,6 +34,9 @@ public static class Scenes
 		Globals globals = new GameObject("Globals").AddComponent<Globals>();
 		globals.UseResourceFileConfig = true;
 		globals.DemoBuild = demo;
+		globals.Kongregate = kongregate;
+		globals._NookBuild = nook;
+		globals._NookForceSmallLevelset = nookSmall;
 		ZorderMaterialManager zorder = globals.gameObject.AddComponent<ZorderMaterialManager>();
 		zorder.MaterialList[0] = overlay.renderer.material;
 		zorder.MaterialZorder[0] = 100;

@@ -28,12 +28,13 @@ public abstract class GameTest : IDisposable
 	}
 
 	// Starts with the given PlayerPrefs ("Key=value") and, unless intro is asked, skips the intro.
-	protected void Start (bool ipad = false, bool demo = false, bool intro = false, params string[] preferences)
+	protected void Start (bool ipad = false, bool demo = false, bool kongregate = false, bool nook = false, bool nookSmall = false,
+		bool intro = false, params string[] preferences)
 	{
 		foreach (var s in statics) s.Key.SetValue(null, s.Value);
 		File.WriteAllLines(prefs, preferences);
 		UnityEngine.Random.seed = 1;
-		Scenes.Start(ipad, demo, prefs);
+		Scenes.Start(ipad, demo, kongregate, nook, nookSmall, prefs);
 		if (!intro) Do("wait 2", "click StartIntro", "wait 3");
 	}
 

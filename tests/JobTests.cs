@@ -158,4 +158,34 @@ public class JobTests : GameTest
 		Assert.Contains("OpenURL: http://www.shop.example/phone\n", output.ToString().Replace("\r", ""));
 		Assert.Contains("OpenURL: itms-apps://", output.ToString());
 	}
+
+	[Fact]
+	public void AKongregateDemosBuyLinkSendsTheWebShopScript ()
+	{
+		Start(demo: true, kongregate: true);
+		Do("click Buy full game");
+		Assert.Contains("ExternalEval: if('1'!='2') { top.location.href ='http://www.shop.example/buytrack.php?id=61'; }", output.ToString());
+		Assert.DoesNotContain("OpenURL:", output.ToString());
+		Assert.Equal(0, Player.errors);
+	}
+
+	[Fact]
+	public void TheNookBuildPlaysOnTheLargeBoard ()
+	{
+		Start(nook: true);
+		Do("click Start", "wait 2");
+		Play(1);
+		Assert.Equal((7, 7), Board().Keys.Max());
+	}
+
+	[Theory]
+	[InlineData(0, 6)]
+	[InlineData(1, 7)]
+	public void TheNooksSmallLevelsetLetsTheTabletToggleChooseTheBoard (int tabletEnabled, int last)
+	{
+		Start(nook: true, nookSmall: true, preferences: "TabletEnabled=" + tabletEnabled);
+		Do("click Start", "wait 2");
+		Play(1);
+		Assert.Equal((last, last), Board().Keys.Max());
+	}
 }
