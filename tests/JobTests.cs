@@ -169,21 +169,14 @@ public class JobTests : GameTest
 		Assert.Equal(0, Player.errors);
 	}
 
-	[Fact]
-	public void TheNookBuildPlaysOnTheLargeBoard ()
-	{
-		Start(nook: true);
-		Do("click Start", "wait 2");
-		Play(1);
-		Assert.Equal((7, 7), Board().Keys.Max());
-	}
-
+	// A Nook build plays on the 8x8 board; with its small levelset the saved tablet toggle decides.
 	[Theory]
-	[InlineData(0, 6)]
-	[InlineData(1, 7)]
-	public void TheNooksSmallLevelsetLetsTheTabletToggleChooseTheBoard (int tabletEnabled, int last)
+	[InlineData(false, 0, 7)]
+	[InlineData(true, 0, 6)]
+	[InlineData(true, 1, 7)]
+	public void TheNookBuildsChooseTheirBoard (bool nookSmall, int tabletEnabled, int last)
 	{
-		Start(nook: true, nookSmall: true, preferences: "TabletEnabled=" + tabletEnabled);
+		Start(nook: true, nookSmall: nookSmall, preferences: "TabletEnabled=" + tabletEnabled);
 		Do("click Start", "wait 2");
 		Play(1);
 		Assert.Equal((last, last), Board().Keys.Max());
