@@ -145,7 +145,7 @@ public static class Scenes
 	{
 		for (int i = 1; i <= 11; i++) Player.Level("Background" + i, () => {
 			GameObject bkg = Sprite("BKG", null, 0, 0, 1024, 768);
-			bkg.AddComponent<Texture3D>().texture = bkg.renderer.material.mainTexture;
+			bkg.AddComponent<Texture3D>();
 			Sprite("Get ready", bkg, 0, 0.2f).AddComponent<Textgrowfade>();
 		});
 		Player.Level("Background19", () => Sprite("BKG", null, 0, 0, 1024, 768));
@@ -188,6 +188,7 @@ public static class Scenes
 	static void Options ()
 	{
 		GameObject screen = Dialog("OptionsScreen", "Options", Sprite("BKG", null, 0, 0, 1024, 768));
+		Button("Credits", screen, 0.3f, -0.3f, GameObject.Find("MainGame"), "ViewCredits");
 		string[] prefs = { "MusicEnabled", "ToggleMusic", "SFXEnabled", "ToggleSFX", "TipsEnabled", "ToggleTips", "TimedMode", "ToggleTimed", "TabletEnabled", "ToggleTablet" };
 		for (int i = 0; i < prefs.Length; i += 2) {
 			TogglePreferenceButton toggle = Button(prefs[i], screen, 0, 0.25f - i * 0.05f, null, null).AddComponent<TogglePreferenceButton>();

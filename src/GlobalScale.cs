@@ -4,10 +4,9 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class GlobalScale : MonoBehaviour
 {
-	public Vector3 Scale;
+	public Vector3 Scale = new Vector3(1,1,1);
 	
 	public void Awake () {
-		Scale = new Vector3(1,1,1);
 	}
 
 	public void Update () {

@@ -110,7 +110,7 @@ public class Globals : MonoBehaviour
 		// Width and height are swapped when rotated, so the values below are always landscape.
 		if (rotateCamera == true)
 		{
-			Camera.main.transform.Rotate(0,0,90);
+			Camera.main.transform.eulerAngles = new Vector3(0,0,90);
 			ScreenWidth = Screen.height;
 			ScreenHeight = Screen.width;
 		}

@@ -36,7 +36,9 @@ public class GlowRotate : MonoBehaviour
 		}
 		else if (isParent)
 		{
-			Destroy(gameObject);
+			// Edit mode allows only DestroyImmediate, after which the transform is gone.
+			if (Application.isPlaying) Destroy(gameObject);
+			else { DestroyImmediate(gameObject); return; }
 		}
 		
 		transform.Rotate(rotation * timer);

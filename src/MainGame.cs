@@ -227,6 +227,7 @@ public class MainGame : MonoBehaviour {
             // On this device setting, the tablet toggle decides whether the 100-level layout is
             // used.
             if (Globals.NookForceSmallLevelset) Globals.isTablet = MainGame.TabletEnabled;
+            if (Globals.isTablet) FinalLevel = 100; else FinalLevel = 50;
             PrepareTrack(0);
             yield return new WaitForSeconds(Globals.FadeOutTime);
             yield return StartCoroutine_Auto(SetBackground(24));
@@ -290,9 +291,8 @@ public class MainGame : MonoBehaviour {
     public virtual void Update() {
         if (!inInstructions) {
             if (firstFrame) firstFrame = false;
-            // The Menu key is checked with GetKey and is not gated by isInDialog here; OnMenuHit
-            // applies that gate itself.
-            if (Input.GetKeyDown("escape") && (!isInDialog()) || Input.GetKey(KeyCode.Menu)) if (!inInstructions) OnMenuHit();
+            // The Menu key is not gated by isInDialog here; OnMenuHit applies that gate itself.
+            if (Input.GetKeyDown("escape") && (!isInDialog()) || Input.GetKeyDown(KeyCode.Menu)) if (!inInstructions) OnMenuHit();
             if ((bool) ((UnityEngine.Object) gameBoard)) gameBoardScript.GameUpdate();
         }
     }
@@ -432,6 +432,7 @@ public class MainGame : MonoBehaviour {
                 yield return StartCoroutine_Auto(SetBackground(bkgid));
                 PlayTrack(musicid);
             } else StartCoroutine_Auto(restartMenu());
+            inGameCompleteScreen = false;
             MainGame.FadeIn();
             MainGame.ExitDialog();
         }
@@ -547,6 +548,7 @@ public class MainGame : MonoBehaviour {
     }
     public virtual void ToggleTablet(bool i) {
         Globals.isTablet = i;
+        if (Globals.isTablet) FinalLevel = 100; else FinalLevel = 50;
     }
     public virtual void ToggleTips(bool i) {
         MainGame.TipsEnabled = i;

@@ -12,7 +12,7 @@ public class Texture3D : MonoBehaviour
 	{
 		// Awake pushes the inspector texture onto the material. Start then reads it back, so a
 		// null field keeps the material's own texture.
-		renderer.material.mainTexture = texture;
+		if (texture) renderer.material.mainTexture = texture;
 	}
 	
 	void Start ()

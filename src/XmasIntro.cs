@@ -53,6 +53,7 @@ public class XmasIntro : MonoBehaviour
 		if(Input.touchCount > 0 || Input.GetMouseButton(0)) Destroy(gameObject);
 		
 		ProcessAlpha();
+		if(texid == 9) return;
 		
 		// Material 0 shows the outgoing slide and material 1 the incoming one, with opposite
 		// alphas.

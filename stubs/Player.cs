@@ -119,10 +119,14 @@ namespace UnityEngine
 			Frame();
 		}
 
-		public static void Key (string name)
+		// A key held for the given frames; it goes down in the first.
+		public static void Key (string name, int frames = 1)
 		{
-			Input.key = name;
-			Frame();
+			for (int i = 0; i < frames; i++) {
+				Input.key = name;
+				Input.down = i == 0;
+				Frame();
+			}
 		}
 
 		// The active objects, each with its position and any text it shows.

@@ -338,11 +338,13 @@ namespace UnityEngine
 	{
 		internal static bool touch;
 		internal static string key;
+		internal static bool down;
 		public static Vector3 mousePosition;
 		public static int touchCount { get { return touch ? 1 : 0; } }
 		public static bool GetMouseButton (int button) { return touch && button == 0; }
 		public static bool GetMouseButtonDown (int button) { return GetMouseButton(button); }
-		public static bool GetKeyDown (string name) { return key == name; }
+		public static bool GetKeyDown (string name) { return down && key == name; }
+		public static bool GetKeyDown (KeyCode code) { return down && GetKey(code); }
 		public static bool GetKey (KeyCode code) { return key == code.ToString().ToLower(); }
 	}
 

@@ -34,10 +34,11 @@ public class JobTests : GameTest
 	public void AnOptionsToggleSavesItsPreferenceAndReachesMainGame ()
 	{
 		Start();
-		Do("click Options", "wait 2", "click TimedMode", "click TipsEnabled");
+		Do("click Options", "wait 2", "click TimedMode", "click TipsEnabled", "click TabletEnabled");
 		Assert.Equal(0, PlayerPrefs.GetInt("TimedMode", 1));
 		Assert.False(MainGame.TimedMode);
 		Assert.False(MainGame.TipsEnabled);
+		Assert.Equal(100, MainGame.FinalLevel);
 		Do("click OK", "wait 3");
 		Assert.Equal(20, MainGame.BackgroundID);
 		Assert.True(GameObject.Find("Start"));
@@ -119,6 +120,19 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
+	public void TheMenuKeyLeavesLevelSelectForTheMenuAndQuitsFromTheMenu ()
+	{
+		Start();
+		Do("click Start", "wait 2");
+		Player.Key("menu", 25);
+		Do("wait 2");
+		Assert.False(Player.quit);
+		Assert.True(GameObject.Find("Start"));
+		Do("key menu", "wait 1");
+		Assert.True(Player.quit);
+	}
+
+	[Fact]
 	public void TheStoreDeclinesAPurchaseAndTheUpsellClosesBackToTheMenu ()
 	{
 		Start();
@@ -147,6 +161,9 @@ public class JobTests : GameTest
 		Assert.Equal(20, MainGame.BackgroundID);
 		Assert.True(GameObject.Find("Start"));
 		Assert.Contains("Sound: HoHoHo", output.ToString());
+		Do("click Options", "wait 2", "click Credits", "wait 2", "click OK", "wait 3");
+		Assert.Equal(23, MainGame.BackgroundID);
+		Assert.True(GameObject.Find("OptionsScreen"));
 		Assert.Equal(0, Player.errors);
 	}
 
@@ -169,16 +186,18 @@ public class JobTests : GameTest
 		Assert.Equal(0, Player.errors);
 	}
 
-	// A Nook build plays on the 8x8 board; with its small levelset the saved tablet toggle decides.
+	// A Nook build plays on the 8x8 board to level 100; with its small levelset the saved tablet
+	// toggle decides.
 	[Theory]
-	[InlineData(false, 0, 7)]
-	[InlineData(true, 0, 6)]
-	[InlineData(true, 1, 7)]
-	public void TheNookBuildsChooseTheirBoard (bool nookSmall, int tabletEnabled, int last)
+	[InlineData(false, 0, 7, 100)]
+	[InlineData(true, 0, 6, 50)]
+	[InlineData(true, 1, 7, 100)]
+	public void TheNookBuildsChooseTheirBoard (bool nookSmall, int tabletEnabled, int last, int finalLevel)
 	{
 		Start(nook: true, nookSmall: nookSmall, preferences: "TabletEnabled=" + tabletEnabled);
 		Do("click Start", "wait 2");
 		Play(1);
 		Assert.Equal((last, last), Board().Keys.Max());
+		Assert.Equal(finalLevel, MainGame.FinalLevel);
 	}
 }
