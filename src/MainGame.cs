@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 [Serializable]
 public class MainGame : MonoBehaviour {
@@ -342,8 +341,8 @@ public class MainGame : MonoBehaviour {
             string Bonustxt = string.Empty;
             // The bonus shown is ten points per whole second left, so 12.7 seconds displays "
             // (+120)". Nothing is shown once time has run out.
-            if (!(timer.GetTimeLeft() <= 0)) Bonustxt = RuntimeServices.op_Addition(RuntimeServices.op_Addition(" (+", (object) (UnityScript.Lang.UnityBuiltins.parseInt(timer.GetTimeLeft()) * 10)), ")");
-            LCM.SetData(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level ", (object) level), " Completed"), timeString, RuntimeServices.op_Addition(TimeLeft, Bonustxt), RuntimeServices.op_Addition(string.Empty, (object) score), RuntimeServices.op_Addition(string.Empty, (object) matches), RuntimeServices.op_Addition(string.Empty, (object) GameBoard.match4count), RuntimeServices.op_Addition(string.Empty, (object) GameBoard.match5count));
+            if (!(timer.GetTimeLeft() <= 0)) Bonustxt = " (+" + (int) timer.GetTimeLeft() * 10 + ")";
+            LCM.SetData("Level " + level + " Completed", timeString, TimeLeft + Bonustxt, score.ToString(), matches.ToString(), GameBoard.match4count.ToString(), GameBoard.match5count.ToString());
             yield return new WaitForSeconds(0.3f);
             LCM.SlideIn();
             MainGame.ExitDialog();
@@ -702,7 +701,7 @@ public class MainGame : MonoBehaviour {
         if (i > MaxLevel) {
             MaxLevel = i;
             PlayerPrefs.SetInt("LevelReached", MaxLevel);
-            Debug.Log(RuntimeServices.op_Addition("Saved highest level of ", (object) MaxLevel));
+            Debug.Log("Saved highest level of " + MaxLevel);
         }
         PlayerPrefs.SetInt("SelectedLevel", i);
         MainGame.NextLevel = i;
@@ -776,7 +775,7 @@ public class MainGame : MonoBehaviour {
                 yield return Resources.UnloadUnusedAssets();
                 System.GC.Collect();
                 int actualbkg = i;
-                string st = RuntimeServices.op_Addition("Background", actualbkg.ToString());
+                string st = "Background" + actualbkg;
                 // The scene name is built from the id, so id 20 loads "Background20"; every id
                 // passed in needs a scene with that name in the build.
                 Application.LoadLevelAdditive(st);
