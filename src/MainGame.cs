@@ -134,7 +134,7 @@ public class MainGame : MonoBehaviour {
             MainGame.FadeIn();
             yield return new WaitForSeconds(Globals.FadeOutTime);
             GameObject go = Background;
-            while ((bool) ((UnityEngine.Object) go)) yield return new WaitForSeconds(0.1f);
+            while (go) yield return new WaitForSeconds(0.1f);
             // Purchases may have completed while the upsell was open, so the unlock count is
             // refreshed before returning.
             GetUnlockedLevels();
@@ -147,7 +147,7 @@ public class MainGame : MonoBehaviour {
                 StartCoroutine_Auto(restartMenu());
             } else {
                 yield return StartCoroutine_Auto(SetBackground(bkgid));
-                if (!(bool) ((UnityEngine.Object) LCObject)) StartCoroutine_Auto(BackToLevelSelect());
+                if (!LCObject) StartCoroutine_Auto(BackToLevelSelect());
             }
             yield return new WaitForSeconds(0.1f);
             MainGame.FadeIn();
@@ -181,7 +181,7 @@ public class MainGame : MonoBehaviour {
     public virtual void ShowContinue() {
     }
     public virtual void InitGameBoard() {
-        if (!Globals.isTablet) gameBoard = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) SDGameBoardPrefab); else gameBoard = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) HDGameBoardPrefab);
+        if (!Globals.isTablet) gameBoard = (GameObject) Instantiate(SDGameBoardPrefab); else gameBoard = (GameObject) Instantiate(HDGameBoardPrefab);
         gameBoardScript = (GameBoard) gameBoard.GetComponent(typeof(GameBoard));
         // Looked up by name, so exactly one "Timer" object is expected to exist after the board is
         // created.
@@ -191,7 +191,7 @@ public class MainGame : MonoBehaviour {
         {
             // Destroyed immediately so that the next InitGameBoard cannot find the old board's
             // "Timer" by name.
-            UnityEngine.Object.DestroyImmediate((UnityEngine.Object) gameBoard);
+            DestroyImmediate(gameBoard);
             yield return Resources.UnloadUnusedAssets();
             System.GC.Collect();
         }
@@ -199,7 +199,7 @@ public class MainGame : MonoBehaviour {
     public virtual void Awake() {
         _GlobalClickSound = GlobalClickSound;
         loader = GameObject.Find("LoadingScreen(Clone)");
-        if ((bool) ((UnityEngine.Object) loader)) {
+        if (loader) {
             loader.transform.parent = Camera.main.gameObject.transform;
             loader.transform.localPosition = new Vector3(0, 0, -9);
         }
@@ -232,15 +232,15 @@ public class MainGame : MonoBehaviour {
             yield return StartCoroutine_Auto(SetBackground(24));
             MusicScript.Play();
             GameObject go = GameObject.Find("StartIntro");
-            cameraScript.setTarget((float) -5);
-            go.transform.position = new Vector3((float) -4.5f, (float) 0.55f, (float) 3);
+            cameraScript.setTarget(-5);
+            go.transform.position = new Vector3(-4.5f, 0.55f, 3);
             yield return new WaitForSeconds(0.25f);
             yield return new WaitForSeconds(Globals.FadeOutTime);
-            UnityEngine.Object.Destroy((UnityEngine.Object) MainGame.loader);
+            Destroy(MainGame.loader);
             MainGame.FadeIn();
             yield return new WaitForSeconds(0.25f);
             bool introhappening = false;
-            while ((go != null)) yield return new WaitForSeconds(0.1f);
+            while (go != null) yield return new WaitForSeconds(0.1f);
             yield return StartCoroutine_Auto(SetBackground(20));
             LoadingObject.SetActiveRecursively(false);
             LoadingObject.transform.rotation = Quaternion.identity;
@@ -248,7 +248,7 @@ public class MainGame : MonoBehaviour {
             // Guards against a stored value of 0 or below, so level select always has at least
             // level 1 open.
             if (MaxLevel < 1) MaxLevel = 1;
-            if ((LevelSelectGO != null)) clearLevelSelect();
+            if (LevelSelectGO != null) clearLevelSelect();
             NextLevel = PlayerPrefs.GetInt("SelectedLevel", 1);
             yield return new WaitForSeconds(Globals.FadeOutTime);
             MainGame.FadeIn();
@@ -265,34 +265,34 @@ public class MainGame : MonoBehaviour {
             int PC = PlayerPrefs.GetInt("PurchaseComplete", 0);
             GameObject go;
             if (PE == 1) {
-                go = (GameObject) UnityEngine.Object.Instantiate(PayFail, new Vector3((float) 0, (float) 0, (float) 0), Quaternion.identity);
+                go = (GameObject) Instantiate(PayFail, new Vector3(0, 0, 0), Quaternion.identity);
                 go.transform.position = Camera.main.transform.position + new Vector3(0, 0, 30);
                 PlayerPrefs.SetInt("PurchaseError", 0);
                 ErrorObject = go;
             }
             if (PC == 1) {
-                go = (GameObject) UnityEngine.Object.Instantiate(PaySuccess, new Vector3((float) 0, (float) 0, (float) 0), Quaternion.identity);
+                go = (GameObject) Instantiate(PaySuccess, new Vector3(0, 0, 0), Quaternion.identity);
                 go.transform.position = Camera.main.transform.position + new Vector3(0, 0, 30);
                 PlayerPrefs.SetInt("PurchaseComplete", 0);
                 ErrorObject = go;
             }
             // Waits until the player closes the result dialog. A successful purchase made from an
             // upsell background (25 or 26) then returns to the menu.
-            if ((bool) ((UnityEngine.Object) ErrorObject)) {
-                while ((bool) ((UnityEngine.Object) ErrorObject)) yield return new WaitForSeconds(0.25f);
+            if (ErrorObject) {
+                while (ErrorObject) yield return new WaitForSeconds(0.25f);
                 if (BackgroundID == 25 || BackgroundID == 26) if (PC == 1) StartCoroutine_Auto(FadeToMenu());
             }
         }
     }
     public static System.Collections.IEnumerator WaitForDialogClose() {
-        while ((bool) ((UnityEngine.Object) ErrorObject)) yield return new WaitForSeconds(0.25f);
+        while (ErrorObject) yield return new WaitForSeconds(0.25f);
     }
     public virtual void Update() {
         if (!inInstructions) {
             if (firstFrame) firstFrame = false;
             // The Menu key is not gated by isInDialog here; OnMenuHit applies that gate itself.
             if (Input.GetKeyDown("escape") && (!isInDialog()) || Input.GetKeyDown(KeyCode.Menu)) if (!inInstructions) OnMenuHit();
-            if ((bool) ((UnityEngine.Object) gameBoard)) gameBoardScript.GameUpdate();
+            if (gameBoard) gameBoardScript.GameUpdate();
         }
     }
     public virtual void ExitLevelSelectPlay() {
@@ -302,7 +302,7 @@ public class MainGame : MonoBehaviour {
         {
             MainGame.FadeOut();
             yield return new WaitForSeconds(0.3f);
-            if ((bool) ((UnityEngine.Object) LevelSelectGO)) UnityEngine.Object.Destroy((UnityEngine.Object) LevelSelectGO);
+            if (LevelSelectGO) Destroy(LevelSelectGO);
             LevelSelectGO = null;
             StartCoroutine_Auto(restartMenu());
             yield return new WaitForSeconds(0.3f);
@@ -313,7 +313,7 @@ public class MainGame : MonoBehaviour {
         if (!inInstructions && (!isInDialog()) && (!GameBoard.levelcleared) && (!GameBoard.gamePaused)) {
             // Before play starts, the menu key leaves level select for the menu, or quits the app
             // from the main menu. During play it pauses the game instead.
-            if (!GameBoard.gameStarted) if ((LevelSelectGO != null)) StartCoroutine_Auto(ExitLevelSelect()); else StartCoroutine_Auto(Quit());
+            if (!GameBoard.gameStarted) if (LevelSelectGO != null) StartCoroutine_Auto(ExitLevelSelect()); else StartCoroutine_Auto(Quit());
             if (!GameBoard.gamePaused && GameBoard.gameStarted) PauseGame();
         }
     }
@@ -326,8 +326,8 @@ public class MainGame : MonoBehaviour {
             PlayTrack(14);
             // Created only once and reused across level completions until BackToLevelSelect
             // destroys it.
-            if (snowParticles == null) snowParticles = (GameObject) UnityEngine.Object.Instantiate(snowParticlesPrefab, new Vector3((float) 20, (float) 0.5f, (float) 20), Quaternion.identity);
-            GameObject options = (GameObject) UnityEngine.Object.Instantiate(LevelComplete, Camera.main.transform.position, Quaternion.identity);
+            if (snowParticles == null) snowParticles = (GameObject) Instantiate(snowParticlesPrefab, new Vector3(20, 0.5f, 20), Quaternion.identity);
+            GameObject options = (GameObject) Instantiate(LevelComplete, Camera.main.transform.position, Quaternion.identity);
             MainGame.LCObject = options;
             Vector3 lcp = options.transform.position;
             // Moves the panel to depth 15 and height 0, in front of the board, while keeping the
@@ -417,12 +417,12 @@ public class MainGame : MonoBehaviour {
             yield return StartCoroutine_Auto(SetBackground(22));
             // Credits background 22 loads additively, so this polls until its "CreditsScreen"
             // object exists; closing the credits destroys it and ends the wait below.
-            while ((MainGame.credits == null)) {
+            while (MainGame.credits == null) {
                 MainGame.credits = GameObject.Find("CreditsScreen");
                 yield return new WaitForSeconds(0.1f);
             }
             MainGame.FadeIn();
-            while ((MainGame.credits != null)) yield return new WaitForSeconds(0.1f);
+            while (MainGame.credits != null) yield return new WaitForSeconds(0.1f);
             MusicScript.FadeMusicOut();
             yield return new WaitForSeconds(Globals.FadeOutTime);
             // After the game-complete screen there is no earlier screen to go back to, so the menu
@@ -445,7 +445,7 @@ public class MainGame : MonoBehaviour {
             yield return new WaitForSeconds(Globals.FadeOutTime);
             int obkgid = BackgroundID;
             yield return StartCoroutine_Auto(SetBackground(23));
-            while ((MainGame.options == null)) {
+            while (MainGame.options == null) {
                 MainGame.options = GameObject.Find("OptionsScreen");
                 yield return new WaitForSeconds(0.1f);
             }
@@ -463,7 +463,7 @@ public class MainGame : MonoBehaviour {
             while ((MainGame.options != null) || BackgroundID == 22) {
                 yield return new WaitForSeconds(Globals.FadeOutTime);
                 MainGame.options = GameObject.Find("OptionsScreen");
-                if ((bool) ((UnityEngine.Object) MainGame.options)) {
+                if (MainGame.options) {
                     float zzz = 4.2f;
                     Vector3 oppp = MainGame.options.transform.position;
                     oppp.z = zzz;
@@ -522,7 +522,7 @@ public class MainGame : MonoBehaviour {
             LoadingObject.SetActiveRecursively(false);
             MusicScript.FadeMusicOut();
             MainGame.FadeOut();
-            yield return new WaitForSeconds((float) 1);
+            yield return new WaitForSeconds(1);
             StartCoroutine_Auto(ShowUpsell());
         }
     }
@@ -575,7 +575,7 @@ public class MainGame : MonoBehaviour {
             MainGame.alreadystarted = false;
             EnableMenuSparkles();
             gameBoardScript.EndGame();
-            cameraScript.setTarget((float) -5);
+            cameraScript.setTarget(-5);
             yield return StartCoroutine_Auto(SetBackground(20));
             PlayTrack(0, true);
             MainGame.FadeIn();
@@ -587,7 +587,7 @@ public class MainGame : MonoBehaviour {
             MainGame.alreadystarted = false;
             EnableMenuSparkles();
             gameBoardScript.EndGame();
-            cameraScript.setTarget((float) -5);
+            cameraScript.setTarget(-5);
             yield return StartCoroutine_Auto(SetBackground(20));
             PlayTrack(0, true);
             MainGame.inDialog = 0;
@@ -613,10 +613,10 @@ public class MainGame : MonoBehaviour {
             yield return new WaitForSeconds(Globals.FadeOutTime);
             yield return StartCoroutine_Auto(SetBackground(19));
             yield return new WaitForSeconds(0.2f);
-            cameraScript.setTarget((float) -10);
-            if ((LevelSelectGO != null)) clearLevelSelect();
-            if ((bool) ((UnityEngine.Object) MainGame.LCObject)) UnityEngine.Object.Destroy((UnityEngine.Object) MainGame.LCObject);
-            LevelSelectGO = (GameObject) UnityEngine.Object.Instantiate(LevelSelect, new Vector3((float) -9.5f, (float) 0.5f, (float) 15), Quaternion.identity);
+            cameraScript.setTarget(-10);
+            if (LevelSelectGO != null) clearLevelSelect();
+            if (MainGame.LCObject) Destroy(MainGame.LCObject);
+            LevelSelectGO = (GameObject) Instantiate(LevelSelect, new Vector3(-9.5f, 0.5f, 15), Quaternion.identity);
             // Setting the counter to -100 keeps isInDialog false even through many EnterDialog
             // calls on the level-select screen. It is reset to 0 when the menu restarts.
             MainGame.inDialog = -100;
@@ -626,8 +626,8 @@ public class MainGame : MonoBehaviour {
         }
     }
     public virtual void clearLevelSelect() {
-        if ((LevelSelectGO != null)) {
-            UnityEngine.Object.Destroy((UnityEngine.Object) LevelSelectGO);
+        if (LevelSelectGO != null) {
+            Destroy(LevelSelectGO);
             MainGame.alreadystarted = false;
             LevelSelectGO = null;
         }
@@ -636,8 +636,8 @@ public class MainGame : MonoBehaviour {
         {
             PauseMenu.BroadcastMessage("SlideOut");
             MainGame.inInstructions = true;
-            GameObject credits = (GameObject) UnityEngine.Object.Instantiate(HelpObject, Camera.main.transform.position + new Vector3((float) 0, (float) 0, (float) 1), Quaternion.identity);
-            while ((credits != null)) yield return new WaitForSeconds(0.3f);
+            GameObject credits = (GameObject) Instantiate(HelpObject, Camera.main.transform.position + new Vector3(0, 0, 1), Quaternion.identity);
+            while (credits != null) yield return new WaitForSeconds(0.3f);
             MainGame.inInstructions = false;
             PauseMenu.BroadcastMessage("SlideIn");
         }
@@ -709,7 +709,7 @@ public class MainGame : MonoBehaviour {
     public virtual System.Collections.IEnumerator LoadedLevel(int i) {
         {
             LoadingObject.SetActiveRecursively(false);
-            cameraScript.setTarget((float) 0);
+            cameraScript.setTarget(0);
             MusicScript.Play();
             yield return new WaitForSeconds(Globals.FadeOutTime);
             MainGame.FadeIn();
@@ -720,7 +720,7 @@ public class MainGame : MonoBehaviour {
         {
             MainGame.FadeOut();
             yield return new WaitForSeconds(Globals.FadeOutTime);
-            if ((bool) ((UnityEngine.Object) snowParticles)) UnityEngine.Object.Destroy((UnityEngine.Object) snowParticles);
+            if (snowParticles) Destroy(snowParticles);
             StartCoroutine_Auto(restartMenu());
             // Both coroutines run side by side; ContinueGame waits through a fade before it builds
             // level select, so the menu reset happens first.
@@ -736,7 +736,7 @@ public class MainGame : MonoBehaviour {
             yield return new WaitForSeconds(Globals.FadeOutTime);
             // Not yet in play: from level select this returns to the menu, and from the menu it
             // quits the application.
-            if (!GameBoard.gameStarted) if ((LevelSelectGO != null)) {
+            if (!GameBoard.gameStarted) if (LevelSelectGO != null) {
                 MainGame.FadeOut();
                 StartCoroutine_Auto(restartMenu());
                 yield return new WaitForSeconds(Globals.FadeOutTime);
@@ -768,7 +768,7 @@ public class MainGame : MonoBehaviour {
                 // immediately so that the Find after the additive load cannot return it.
                 GameObject go = GameObject.Find("BKG");
                 GameObject DeleteObj = go;
-                if ((bool) ((UnityEngine.Object) DeleteObj)) UnityEngine.Object.DestroyImmediate((UnityEngine.Object) DeleteObj);
+                if (DeleteObj) DestroyImmediate(DeleteObj);
                 yield return new WaitForSeconds(0.1f);
                 // Unloading and collecting between backgrounds keeps two large background scenes
                 // from being resident at once.
@@ -782,7 +782,7 @@ public class MainGame : MonoBehaviour {
                 GameObject newgo = GameObject.Find("BKG");
                 // LoadLevelAdditive completes on a later frame, so this polls until the new "BKG"
                 // object exists.
-                while ((newgo == null)) {
+                while (newgo == null) {
                     yield return new WaitForSeconds(0.1f);
                     newgo = GameObject.Find("BKG");
                 }
