@@ -126,7 +126,6 @@ public class MainGame : MonoBehaviour {
     public virtual System.Collections.IEnumerator ShowUpsell() {
         {
             MainGame.FadeOut();
-            int musicid = playingtrack;
             yield return new WaitForSeconds(Globals.FadeOutTime);
             PlayTrack(0);
             int bkgid = BackgroundID;
@@ -166,14 +165,12 @@ public class MainGame : MonoBehaviour {
     }
     public static void PlaySFX(AudioClip audioClip, bool changepitch) {
         {
-            bool sb = true;
-            if (MainGame.SFXEnabled == sb) _audioContext.PlayOneShot(audioClip);
+            if (MainGame.SFXEnabled) _audioContext.PlayOneShot(audioClip);
         }
     }
     public virtual void PlayClick() {
         {
-            bool sb = true;
-            if (MainGame.SFXEnabled == sb) audio.PlayOneShot(GlobalClickSound);
+            if (MainGame.SFXEnabled) audio.PlayOneShot(GlobalClickSound);
         }
     }
     public virtual void HideContinue() {
@@ -239,7 +236,6 @@ public class MainGame : MonoBehaviour {
             Destroy(MainGame.loader);
             MainGame.FadeIn();
             yield return new WaitForSeconds(0.25f);
-            bool introhappening = false;
             while (go != null) yield return new WaitForSeconds(0.1f);
             yield return StartCoroutine_Auto(SetBackground(20));
             LoadingObject.SetActiveRecursively(false);
@@ -327,17 +323,17 @@ public class MainGame : MonoBehaviour {
             // Created only once and reused across level completions until BackToLevelSelect
             // destroys it.
             if (snowParticles == null) snowParticles = (GameObject) Instantiate(snowParticlesPrefab, new Vector3(20, 0.5f, 20), Quaternion.identity);
-            GameObject options = (GameObject) Instantiate(LevelComplete, Camera.main.transform.position, Quaternion.identity);
-            MainGame.LCObject = options;
-            Vector3 lcp = options.transform.position;
+            GameObject panel = (GameObject) Instantiate(LevelComplete, Camera.main.transform.position, Quaternion.identity);
+            MainGame.LCObject = panel;
+            Vector3 lcp = panel.transform.position;
             // Moves the panel to depth 15 and height 0, in front of the board, while keeping the
             // camera's x.
             lcp.z = 15;
-            options.transform.position = lcp;
-            Vector3 lcpp = options.transform.position;
+            panel.transform.position = lcp;
+            Vector3 lcpp = panel.transform.position;
             lcpp.y = 0;
-            options.transform.position = lcpp;
-            LevelCompleteManager LCM = (LevelCompleteManager) options.GetComponent(typeof(LevelCompleteManager));
+            panel.transform.position = lcpp;
+            LevelCompleteManager LCM = (LevelCompleteManager) panel.GetComponent(typeof(LevelCompleteManager));
             string Bonustxt = string.Empty;
             // The bonus shown is ten points per whole second left, so 12.7 seconds displays "
             // (+120)". Nothing is shown once time has run out.
@@ -399,16 +395,13 @@ public class MainGame : MonoBehaviour {
         if (MainGame.inDialog < 0) MainGame.inDialog = 0;
     }
     public static bool isInDialog() {
-        int i;
-        if (inDialog < 1) i = 0; else i = 1;
-        return i != 0;
+        return inDialog >= 1;
     }
     public virtual System.Collections.IEnumerator ViewCredits() {
         {
-            bool pt = true;
             MainGame.EnterDialog();
             int musicid = playingtrack;
-            if (GameBoard.gameStarted == pt) PauseMenu.BroadcastMessage("SlideOut");
+            if (GameBoard.gameStarted) PauseMenu.BroadcastMessage("SlideOut");
             if (MainGame.playingtrack != 13) MusicScript.FadeMusicOut();
             MainGame.FadeOut();
             yield return new WaitForSeconds(Globals.FadeOutTime);
@@ -438,9 +431,8 @@ public class MainGame : MonoBehaviour {
     }
     public virtual System.Collections.IEnumerator ViewOptions() {
         {
-            bool pt = true;
             MainGame.EnterDialog();
-            if (GameBoard.gameStarted == pt) PauseMenu.BroadcastMessage("SlideOut");
+            if (GameBoard.gameStarted) PauseMenu.BroadcastMessage("SlideOut");
             MainGame.FadeOut();
             yield return new WaitForSeconds(Globals.FadeOutTime);
             int obkgid = BackgroundID;
@@ -449,14 +441,12 @@ public class MainGame : MonoBehaviour {
                 MainGame.options = GameObject.Find("OptionsScreen");
                 yield return new WaitForSeconds(0.1f);
             }
-            float zz = 2.4f;
-            Vector3 op = MainGame.options.transform.position;
-            op.z = zz;
-            MainGame.options.transform.position = op;
-            float yy = 0.5f;
-            Vector3 opp = MainGame.options.transform.position;
-            opp.y = yy;
-            MainGame.options.transform.position = opp;
+            Vector3 pos = MainGame.options.transform.position;
+            pos.z = 2.4f;
+            MainGame.options.transform.position = pos;
+            pos = MainGame.options.transform.position;
+            pos.y = 0.5f;
+            MainGame.options.transform.position = pos;
             MainGame.FadeIn();
             // Also stays in this loop while the credits background (22) is showing, re-placing the
             // options screen each time it reappears.
@@ -464,19 +454,17 @@ public class MainGame : MonoBehaviour {
                 yield return new WaitForSeconds(Globals.FadeOutTime);
                 MainGame.options = GameObject.Find("OptionsScreen");
                 if (MainGame.options) {
-                    float zzz = 4.2f;
-                    Vector3 oppp = MainGame.options.transform.position;
-                    oppp.z = zzz;
-                    MainGame.options.transform.position = oppp;
-                    float yyy = 0.5f;
-                    Vector3 oppo = MainGame.options.transform.position;
-                    oppo.y = yyy;
-                    MainGame.options.transform.position = oppo;
+                    pos = MainGame.options.transform.position;
+                    pos.z = 4.2f;
+                    MainGame.options.transform.position = pos;
+                    pos = MainGame.options.transform.position;
+                    pos.y = 0.5f;
+                    MainGame.options.transform.position = pos;
                 }
             }
             yield return new WaitForSeconds(Globals.FadeOutTime);
             yield return StartCoroutine_Auto(SetBackground(obkgid));
-            if (GameBoard.gameStarted == pt) {
+            if (GameBoard.gameStarted) {
                 MainGame.Dim();
                 PauseMenu.BroadcastMessage("SlideIn");
             } else MainGame.FadeIn();
@@ -489,11 +477,10 @@ public class MainGame : MonoBehaviour {
     }
     public virtual System.Collections.IEnumerator _OptionsClosed() {
         {
-            bool pt = true;
             MainGame.FadeOut();
             yield return new WaitForSeconds(Globals.FadeOutTime);
-            if (GameBoard.gameStarted == pt) MainGame.Dim(); else MainGame.FadeIn();
-            if (GameBoard.gameStarted == pt) PauseMenu.BroadcastMessage("SlideIn");
+            if (GameBoard.gameStarted) MainGame.Dim(); else MainGame.FadeIn();
+            if (GameBoard.gameStarted) PauseMenu.BroadcastMessage("SlideIn");
         }
     }
     public static void ForceOut() {
@@ -636,8 +623,8 @@ public class MainGame : MonoBehaviour {
         {
             PauseMenu.BroadcastMessage("SlideOut");
             MainGame.inInstructions = true;
-            GameObject credits = (GameObject) Instantiate(HelpObject, Camera.main.transform.position + new Vector3(0, 0, 1), Quaternion.identity);
-            while (credits != null) yield return new WaitForSeconds(0.3f);
+            GameObject help = (GameObject) Instantiate(HelpObject, Camera.main.transform.position + new Vector3(0, 0, 1), Quaternion.identity);
+            while (help != null) yield return new WaitForSeconds(0.3f);
             MainGame.inInstructions = false;
             PauseMenu.BroadcastMessage("SlideIn");
         }
@@ -684,16 +671,14 @@ public class MainGame : MonoBehaviour {
         // Saves the camera x so that JoinGameArea can restore it after the camera moves to x = 20,
         // away from the board.
         MainGame.camPosX = Camera.main.transform.position.x;
-        int xx = 20;
-        Vector3 opp = Camera.main.transform.position;
-        opp.x = xx;
-        Camera.main.transform.position = opp;
+        Vector3 pos = Camera.main.transform.position;
+        pos.x = 20;
+        Camera.main.transform.position = pos;
     }
     public static void JoinGameArea() {
-        float x = MainGame.camPosX;
-        Vector3 opp = Camera.main.transform.position;
-        opp.x = x;
-        Camera.main.transform.position = opp;
+        Vector3 pos = Camera.main.transform.position;
+        pos.x = MainGame.camPosX;
+        Camera.main.transform.position = pos;
     }
     public virtual void ReachedLevel(int i) {
         // Only raises the saved highest level, while SelectedLevel always follows the latest level
@@ -767,18 +752,15 @@ public class MainGame : MonoBehaviour {
                 // Only one object named "BKG" is expected at a time. The old one is destroyed
                 // immediately so that the Find after the additive load cannot return it.
                 GameObject go = GameObject.Find("BKG");
-                GameObject DeleteObj = go;
-                if (DeleteObj) DestroyImmediate(DeleteObj);
+                if (go) DestroyImmediate(go);
                 yield return new WaitForSeconds(0.1f);
                 // Unloading and collecting between backgrounds keeps two large background scenes
                 // from being resident at once.
                 yield return Resources.UnloadUnusedAssets();
                 System.GC.Collect();
-                int actualbkg = i;
-                string st = "Background" + actualbkg;
                 // The scene name is built from the id, so id 20 loads "Background20"; every id
                 // passed in needs a scene with that name in the build.
-                Application.LoadLevelAdditive(st);
+                Application.LoadLevelAdditive("Background" + i);
                 GameObject newgo = GameObject.Find("BKG");
                 // LoadLevelAdditive completes on a later frame, so this polls until the new "BKG"
                 // object exists.
@@ -788,17 +770,15 @@ public class MainGame : MonoBehaviour {
                 }
                 Background = newgo;
                 newgo.transform.position = Camera.main.transform.position;
-                int xxz = 29;
-                Vector3 opppo = newgo.transform.position;
+                Vector3 pos = newgo.transform.position;
                 // Places the background behind the play area at depth 29. Ids 25 and 26, the
                 // upsell screens, are pulled forward to 11 instead.
-                opppo.z = xxz;
-                newgo.transform.position = opppo;
+                pos.z = 29;
+                newgo.transform.position = pos;
                 if (BackgroundID == 26 || BackgroundID == 25) {
-                    int xxx = 11;
-                    Vector3 opppoo = newgo.transform.position;
-                    opppoo.z = xxx;
-                    newgo.transform.position = opppoo;
+                    pos = newgo.transform.position;
+                    pos.z = 11;
+                    newgo.transform.position = pos;
                 }
                 if (BackgroundID == 20) {
                     // Background 20 is the main menu. Dividing by 1.706 and multiplying by the
@@ -806,21 +786,18 @@ public class MainGame : MonoBehaviour {
                     newgo.transform.localScale = newgo.transform.localScale / 1.706f;
                     newgo.transform.localScale = newgo.transform.localScale * Globals.aspect;
                 }
-                float yyg = 0.5f;
-                Vector3 oppopo = newgo.transform.position;
-                oppopo.y = yyg;
-                newgo.transform.position = oppopo;
+                pos = newgo.transform.position;
+                pos.y = 0.5f;
+                newgo.transform.position = pos;
                 // Backgrounds 20, 23 and 26 keep their authored scale. All others are set to a 4:3
                 // scale and then widened when the screen is wider than 4:3.
                 if (BackgroundID != 26 && BackgroundID != 20 && BackgroundID != 23) {
-                    int xxxx = 1;
-                    Vector3 opppopo = newgo.transform.localScale;
-                    opppopo.y = xxxx;
-                    newgo.transform.localScale = opppopo;
-                    float xxxxy = 1.3333334f;
-                    Vector3 opppopon = newgo.transform.localScale;
-                    opppopon.x = xxxxy;
-                    newgo.transform.localScale = opppopon;
+                    Vector3 scale = newgo.transform.localScale;
+                    scale.y = 1;
+                    newgo.transform.localScale = scale;
+                    scale = newgo.transform.localScale;
+                    scale.x = 1.3333334f;
+                    newgo.transform.localScale = scale;
                     float aspect = Globals.aspect;
                     // Portrait ratios are inverted, so a 0.75 aspect becomes 1.333 and the checks
                     // below work the same in either orientation.
@@ -837,17 +814,15 @@ public class MainGame : MonoBehaviour {
                     // Shifts the background down by a quarter of the difference from 4:3. At
                     // aspect 1.78 this is (1.333 - 1.78) / 4, about -0.11, which raises it by
                     // 0.11.
-                    float yyf = newgo.transform.position.y - (1.33333f - Globals.aspect) / 4;
-                    Vector3 oppppo = newgo.transform.position;
-                    oppppo.y = yyf;
-                    newgo.transform.position = oppppo;
+                    pos = newgo.transform.position;
+                    pos.y -= (1.33333f - Globals.aspect) / 4;
+                    newgo.transform.position = pos;
                     // The extra 0.082 drop applies only to level backgrounds, which have ids below
                     // 20, on screens wider than about 1.59.
                     if ((!(aspect <= 1.59f)) && i < 20) {
-                        float yyyf = newgo.transform.position.y - 0.082f;
-                        Vector3 oppppoo = newgo.transform.position;
-                        oppppoo.y = yyyf;
-                        newgo.transform.position = oppppoo;
+                        pos = newgo.transform.position;
+                        pos.y -= 0.082f;
+                        newgo.transform.position = pos;
                     }
                 } else newgo.transform.parent = Camera.main.transform;
                 BackgroundObject = newgo;
