@@ -83,6 +83,6 @@ public class Upsell : MonoBehaviour
 	/// </summary>
 	void CloseUpsell() {
 		MainGame.FadeOut();
-		Destroy(gameObject,0.5f);
+		Destroy(gameObject,Globals.FadeOutTime);
 	}
 }

@@ -30,7 +30,7 @@ public class Upselliphone : MonoBehaviour
 	
 	void CloseUpsell() {
 		MainGame.FadeOut();
-		Destroy(gameObject,0.5f);
+		Destroy(gameObject,Globals.FadeOutTime);
 	}
 	
 }
