@@ -80,11 +80,9 @@ public class Globals : MonoBehaviour
 		
 		if (UseResourceFileConfig) 
 		{
-			TextAsset addresourceLines = null;
 			// Assumes a Config text asset exists; the first line "HD" makes a tablet build.
-			addresourceLines = (TextAsset)Resources.Load("Config");
-			string addresourceString = addresourceLines.text;
-			string[] resourceLines = addresourceString.Split('\n');
+			TextAsset configAsset = (TextAsset)Resources.Load("Config");
+			string[] resourceLines = configAsset.text.Split('\n');
 			
 			if (resourceLines[0] == "HD")
 			{

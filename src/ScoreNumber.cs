@@ -13,13 +13,13 @@ public class ScoreNumber : MonoBehaviour
 	/// With format set, a string argument is passed through unchanged, because the "000000" pattern
 	/// only pads numbers.
 	/// </summary>
-	void OnSetString (string @string)
+	void OnSetString (string text)
 	{
 		if(format) {
-			((exSpriteFont)GetComponent("exSpriteFont")).text = String.Format("{0:000000}",@string);
+			((exSpriteFont)GetComponent("exSpriteFont")).text = String.Format("{0:000000}",text);
 		}
 		else {
-			((exSpriteFont)GetComponent("exSpriteFont")).text = @string;			
+			((exSpriteFont)GetComponent("exSpriteFont")).text = text;			
 		}
 	}
 	

@@ -64,9 +64,8 @@ public class SlideInOut : MonoBehaviour
 		// Frame-rate-scaled exponential ease toward targetY. With damp 0.9 at 60 fps, each frame
 		// closes about 1.5% of the gap. The clamp stops overshoot when damp*deltaTime goes above
 		// 1.
-		float temp = 1f - damp*Time.deltaTime;
-		if(temp < 0) temp = 0;
-		float a = temp;
+		float a = 1f - damp*Time.deltaTime;
+		if(a < 0) a = 0;
 		float b = 1-a;
 		Vector3 pos = transform.position;
 		pos.y = transform.position.y*a + targetY*b;

@@ -56,9 +56,8 @@ public class SlideInOutH : MonoBehaviour
 	void Update () {
 		// Same eased approach as SlideInOut, on the x axis; a zero clamp keeps long frames from
 		// overshooting.
-		float temp = 1f - damp*Time.deltaTime;
-		if(temp < 0) temp = 0;
-		float a = temp;
+		float a = 1f - damp*Time.deltaTime;
+		if(a < 0) a = 0;
 		float b = 1-a;
 		Vector3 pos = transform.position;
 		pos.x = transform.position.x*a + targetx*b;

@@ -28,7 +28,7 @@ public class TargetWatcher : MonoBehaviour
 	{
 		MainGame.PlaySFX(TriggerSound);
 		// Disables itself after firing, so the sound and particle play at most once.
-		GameObject go = ((GameObject)(GameObject)Instantiate(TriggerParticle, transform.position, Quaternion.identity));
+		Instantiate(TriggerParticle, transform.position, Quaternion.identity);
 		((TargetWatcher)GetComponent(typeof(TargetWatcher))).enabled = false;
 	}
 }

@@ -42,8 +42,7 @@ public class Textgrowfade : MonoBehaviour
 	{
 		
 	
-		bool ja = true;
-		if(started == ja) {
+		if(started) {
 		float t = Time.deltaTime;
 		// Long frames such as load hitches are treated as zero time, so a stall does not skip the
 		// fade or the growth.

@@ -15,7 +15,6 @@ public class TogglePreferenceButton : MonoBehaviour
 	
 	void Start ()
 	{
-		bool ja = true;
 		mainGame = GameObject.Find("MainGame");
 		
 		int defaultval = 0;
@@ -29,13 +28,12 @@ public class TogglePreferenceButton : MonoBehaviour
 		value = true;
 		if(getvalue != 1) value = false;
 		
-		if(value == ja) renderer.material.mainTexture = OnTexture;
+		if(value) renderer.material.mainTexture = OnTexture;
 		else renderer.material.mainTexture = OffTexture;
 	}
 	
 	void Update ()
 	{
-		bool ja = true;
 		
 		int defaultval = 0;
 		
@@ -47,14 +45,13 @@ public class TogglePreferenceButton : MonoBehaviour
 		value = true;
 		if(getvalue != 1) value = false;
 		
-		if(value == ja) renderer.material.mainTexture = OnTexture;
+		if(value) renderer.material.mainTexture = OnTexture;
 		else renderer.material.mainTexture = OffTexture;
 	}
 	
 	void OnClicked ()
 	{
-		bool ja = true;
-		if(value == ja)
+		if(value)
 		{
 			value = false;
 			renderer.material.mainTexture = OffTexture;

@@ -20,7 +20,7 @@ public class xplatformUrlOpen : MonoBehaviour
 		
 		// Lines 0 and 1 are for phones, 2 and 3 for tablets, and line 4 for Kongregate; the file
 		// needs at least five lines for that path.
-		string[] lines = thetext.Split("\n"[0]);
+		string[] lines = thetext.Split('\n');
 		
 		string returnval = "";
 		int offset = 0;
